@@ -11,6 +11,31 @@ namespace _88grap
 {
     public partial class Form1 : Form
     {
+        //ikkatsu()で一括設定する値
+        static bool pset_half_b, pset_auto_c, pset_gamma, pset_gray, pset_gray_dig, pset_auto_bl, pset_dyran, pset_tp;
+        static float pset_gam_v, ps_nm_bsc;
+        static float[] pset_aut_v;
+        static int pset_cmb_dit, ck_pset_cmb, pset_depth, ps_stra, ps_dep, ps_ck_80mk2_c;
+        static bool ps_ck_80attr, ps_pc80_max, ps_cd_adht;
+        static int[] ps_b_size;
+        static bool[] ps_b_gry;
+        bool ckflagok;//bad color
+
+        public Form1()
+        {
+            InitializeComponent();
+            comb_f_w.Items.AddRange(new object[] { "1", "1.25", "1.6", "2", "2.5", "3.2", "4", "5" });
+            comb_f_h.Items.AddRange(new object[] { "1", "2", "2.08", "4" });
+            comb_dit.Items.AddRange(new object[] { "Tile + Cross", "Tile", "Cross", "Normal" });
+            comb_col.Items.AddRange(new object[] { "Alt", "Fix 1", "Fix 2" });
+            comb_add1.Items.AddRange(new object[] { "Black", "Blue", "Red", "Magenta", "Green", "Cyan", "Yellow", "White" });
+            rb_near.Checked = true;
+            rb_png.Checked = true;
+            comb_col.SelectedIndex = 0;
+            comb_add1.SelectedIndex = 0;
+            rb88_nor.Checked = true;
+        }
+
         private byte[] pat_ck(int til_p, int ck_d3, int i, bool rev, int hilo, int hp)
         {
             float[] W_fl = new float[2];
@@ -521,7 +546,7 @@ namespace _88grap
             MessageBox.Show("「" + ckstri + "スレッド」で作業を始めます。\r\nフォルダを設定すると、開始します");
             ikkatsu();
             bool rsiz1 = cb_resize.Checked, rsiz2 = cb_resize_x.Checked;
-            bool[] en_col = new bool[] { cb_r.Checked, cb_g.Checked, cb_b.Checked, pset_tp, false };
+            bool[] en_col = new bool[] { cb_r.Checked, cb_g.Checked, cb_b.Checked, pset_tp, cb_pat_rev.Checked };
             float b_comb_w = float.Parse(comb_f_w.Text), b_comb_h = float.Parse(comb_f_h.Text);
             bool rb1 = rb_gif.Checked, rb2 = rb_jpg.Checked, rb3 = rb_bmp.Checked;
             string path = fold_ck();
@@ -529,9 +554,9 @@ namespace _88grap
             string[] files = Directory.GetFiles(path, "*", SearchOption.AllDirectories);
             try
             {
-                Directory.CreateDirectory(init.f_work + @"\" + Path.GetFileName(path) + "_sor");
+                Directory.CreateDirectory(init.f_work + Path.DirectorySeparatorChar + Path.GetFileName(path) + "_sor");
             }
-            catch (Exception) { MessageBox.Show("フォルダが作成できません: " + init.f_work + @"\" + Path.GetFileName(path) + "_sor"); return; }
+            catch (Exception) { MessageBox.Show("フォルダが作成できません: " + init.f_work + Path.DirectorySeparatorChar + Path.GetFileName(path) + "_sor"); return; }
             if (!cb_mul.Checked)//シングル
             {
                 for (int i = 0; i < files.Length; i++)
@@ -548,7 +573,7 @@ namespace _88grap
                         if (rb3) { ckform = ".bmp"; texform = ImageFormat.Bmp; }
                         int nn = t.LastIndexOf('.');
                         string no_ext = t.Substring(0, nn);
-                        string rs_fn = init.f_work + @"\" + Path.GetFileName(path) + "_sor" + @"\" + no_ext + ckform;
+                        string rs_fn = init.f_work + Path.DirectorySeparatorChar + Path.GetFileName(path) + "_sor" + Path.DirectorySeparatorChar + no_ext + ckform;
                         ckflagok = false;
                         switch ((byte)Convert.ToInt32(pset_gray))
                         {
@@ -585,7 +610,7 @@ namespace _88grap
                         if (rb3) { ckform = ".bmp"; texform = ImageFormat.Bmp; }
                         int nn = t.LastIndexOf('.');
                         string no_ext = t.Substring(0, nn);
-                        string rs_fn = init.f_work + @"\" + Path.GetFileName(path) + "_sor" + @"\" + no_ext + ckform;
+                        string rs_fn = init.f_work + Path.DirectorySeparatorChar + Path.GetFileName(path) + "_sor" + Path.DirectorySeparatorChar + no_ext + ckform;
                         ckflagok = false;
                         switch ((byte)Convert.ToInt32(pset_gray))
                         {
@@ -621,7 +646,7 @@ namespace _88grap
         {
             ikkatsu();
             bool rsiz1 = cb_resize.Checked, rsiz2 = cb_resize_x.Checked;
-            bool[] en_col = new bool[] { cb_r.Checked, cb_g.Checked, cb_b.Checked, pset_tp, false };
+            bool[] en_col = new bool[] { cb_r.Checked, cb_g.Checked, cb_b.Checked, pset_tp, cb_pat_rev.Checked };
             float b_comb_w = float.Parse(comb_f_w.Text), b_comb_h = float.Parse(comb_f_h.Text);
             init.f_name1 = Set_file();
             Bitmap org = bg_load(init.f_name1, b_comb_h, pset_gray, new bool[] { rsiz1, rsiz2 }, b_comb_w, ps_b_size, ps_ck_80attr);
@@ -637,7 +662,7 @@ namespace _88grap
             if (rb_gif.Checked) { ckform = ".gif"; texform = ImageFormat.Gif; }
             if (rb_jpg.Checked) { ckform = ".jpg"; texform = ImageFormat.Jpeg; }
             if (rb_bmp.Checked) { ckform = ".bmp"; texform = ImageFormat.Bmp; }
-            string rs_fn = init.f_work + @"\" + tb_filn.Text + ckform;
+            string rs_fn = init.f_work + Path.DirectorySeparatorChar + tb_filn.Text + ckform;
             ckflagok = false;
             switch ((byte)Convert.ToInt32(pset_gray))
             {
@@ -679,7 +704,7 @@ namespace _88grap
             if (rb_bmp.Checked) { ckform = ".bmp"; texform = ImageFormat.Bmp; }
             int nn = t.LastIndexOf('.');
             string no_ext = t.Substring(0, nn);
-            string rs_fn = init.f_work + @"\" + Path.GetFileName(path) + "_sor" + @"\" + no_ext + ckform;
+            string rs_fn = init.f_work + Path.DirectorySeparatorChar + Path.GetFileName(path) + "_sor" + Path.DirectorySeparatorChar + no_ext + ckform;
             ckflagok = false;
             switch ((byte)Convert.ToInt32(pset_gray))
             {

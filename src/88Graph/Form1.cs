@@ -393,11 +393,12 @@ namespace _88grap
         {
             int irenn = 1;
             bool sw;
+            bool sw2;
             do
             {
                 sw = false;
                 int i = irenn;
-                bool sw2 = false;
+                sw2 = false;
                 for (; i < ind_cng.Count; i++)
                 {
                     Color t1 = Color.FromArgb((int)ind_cng[i - 1].A, (int)ind_cng[i - 1].R, (int)ind_cng[i - 1].G, (int)ind_cng[i - 1].B);
@@ -467,9 +468,10 @@ namespace _88grap
         {
             bool swc = false;
             int leas = 0;
+            bool ck4;
             do
             {
-                bool ck4 = false;
+                ck4 = false;
                 for (int i = leas; i < ind_cng.Count; i++)
                 {
                     if (swc)

@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 
@@ -804,6 +806,124 @@ namespace _88grap
 
                 }
             }
+        }
+
+        /// <summary>
+        /// 画像を読み込み、出力サイズと密度に合わせて縮小し、各種補正をかける。
+        /// 読めない画像やサイズ不正ならnull。
+        /// </summary>
+        private Bitmap bg_load(string path, float comb_h, bool gray, bool[] rsiz, float comb_w, int[] size, bool attr)
+        {
+            if (path == null)
+            {
+                return null;
+            }
+            Bitmap org;
+            try
+            {
+                org = new Bitmap(path);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+
+            //出力サイズ
+            int x = size[0];
+            int y = size[1];
+            if (cb_org.Checked)
+            {
+                x = org.Width;
+                y = org.Height;
+            }
+            else if (rsiz[0])
+            {//Y_Sizeから横を決める
+                x = (int)((float)y * org.Width / org.Height);
+            }
+            else if (rsiz[1])
+            {//X_Sizeから縦を決める
+                y = (int)((float)x * org.Height / org.Width);
+            }
+
+            //密度で割った点数
+            float w = comb_w;
+            if (pset_tp)
+            {
+                w *= 2.0f;
+            }
+            int dx = (int)(x / w);
+            int dy = (int)(y / comb_h);
+            if (attr && dx % 2 == 1)
+            {//アトリビュートは2点ずつ
+                dx++;
+            }
+            if (dx < 1 || dy < 1 || x > nm_x.Maximum || y > nm_y.Maximum)
+            {
+                org.Dispose();
+                return null;
+            }
+            if (nm_x.Value != x)
+            {
+                nm_x.Value = x;
+            }
+            if (nm_y.Value != y)
+            {
+                nm_y.Value = y;
+            }
+
+            Bitmap bmp = new Bitmap(dx, dy, PixelFormat.Format32bppArgb);
+            using (var g = Graphics.FromImage(bmp))
+            {
+                g.InterpolationMode = InterpolationMode.NearestNeighbor;
+                if (rb_bicu.Checked)
+                {
+                    g.InterpolationMode = InterpolationMode.HighQualityBicubic;
+                }
+                g.DrawImage(org, 0, 0, dx, dy);
+            }
+            org.Dispose();
+
+            if (pset_gamma)
+            {
+                Image gam = CreateGammaAdjustedImage(bmp, pset_gam_v);
+                bmp.Dispose();
+                bmp = (Bitmap)gam;
+            }
+
+            //Blue Scale Option (PC-80Mk2 Add Color 青以外, PC-60)
+            bool bsc = (ps_ck_80mk2_c >= 0 && ps_ck_80mk2_c <= 9 && ps_ck_80mk2_c != 1) || ps_ck_80mk2_c == 100;
+            BitmapPlus bmpP = new BitmapPlus(bmp);
+            bmpP.BeginAccess();
+            if (pset_auto_c)
+            {
+                col_add_gain(bmpP, pset_auto_bl, pset_aut_v, dx, dy);
+            }
+            if (bsc || gray)
+            {
+                for (int cou = 0; cou < dy; cou++)
+                {
+                    for (int cou2 = 0; cou2 < dx; cou2++)
+                    {
+                        Color col = bmpP.GetPixel(cou2, cou);
+                        int cB = col.B;
+                        if (bsc)
+                        {
+                            cB = (int)(cB * ps_nm_bsc / 16.0f);
+                        }
+                        if (gray)
+                        {//輝度
+                            int lum = (col.R * 299 + col.G * 587 + cB * 114) / 1000;
+                            bmpP.SetPixel(cou2, cou, Color.FromArgb(col.A, lum, lum, lum));
+                        }
+                        else
+                        {
+                            bmpP.SetPixel(cou2, cou, Color.FromArgb(col.A, col.R, col.G, cB));
+                        }
+                    }
+                }
+            }
+            bmpP.EndAccess();
+            return bmp;
         }
 
         private Bitmap bg_88_tile(

@@ -365,6 +365,27 @@ namespace _88grap
             return result;
         }
 
+        private bool[] white80(ref byte[][] work, int tp_c, byte[][] bk, int pc80, byte[][] o_col, ref int[][] para1)
+        {
+            var result = new bool[2];
+            if (pc80 != 1 && pc80 != 6 && pc80 != 7)
+            {
+                result = w_toyellow80(ref work, tp_c, bk, o_col, para1);
+            }
+
+            para1[0] = para1[1];
+            para1[1] = new int[2];
+            return result;
+        }
+
+        private void deny_blue80(ref byte[][] work, int tp_c, byte[][] bk)
+        {
+            for (int j = 0; j < 2; j++)
+            {
+                work[2][j] = 0;
+            }
+        }
+
         private bool[] w_toyellow80(ref byte[][] o_ret, int tp_c, byte[][] bk, byte[][] org, int[][] b_bk_org_pix)
         {
             var bkPix = b_bk_org_pix[0];

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -277,6 +278,72 @@ namespace _88grap
                 }
                 return done;
             }
+        }
+        private bool[] til_60(ref byte[][] work, int tp_c, byte[][] o_col, int[] bk_codes, int[] codes)
+        {
+            bk_codes[0] = codes[0];
+            bk_codes[1] = codes[1];
+            codes[0] = (codes[1] = 0);
+            bool[] done = new bool[2];
+            for (int i = 0; i < 2; i++)
+            {
+                if (o_col[2][i] == 0 || (o_col[0][i] == 0 && o_col[1][i] == 0))
+                {
+                    continue;
+                }
+                if (o_col[0][i] != 0 && o_col[1][i] != 0)
+                {
+                    work[0][i] = (work[1][i] = byte.MaxValue);
+                    work[2][i] = 0;
+                    codes[i] = 7;
+                }
+                else
+                {
+                    int c = 0;
+                    codes[i] = 3;
+                    if (o_col[1][i] != 0)
+                    {
+                        c = 1;
+                        codes[i] = 5;
+                    }
+                    work[0][i] = (work[1][i] = (work[2][i] = 0));
+                    if ((tp_c + i) % 2 == 0)
+                    {
+                        work[c][i] = byte.MaxValue;
+                    }
+                    else
+                    {
+                        work[2][i] = byte.MaxValue;
+                    }
+                }
+                done[i] = true;
+            }
+            return done;
+        }
+        private void til_60_black(ref byte[][] col_pix, int[] codes)
+        {
+            for (int i = 0; i < 2; i++)
+            {
+                if (col_pix[0][i] == 0 && col_pix[1][i] == 0 && col_pix[2][i] == 0)
+                {
+                    col_pix[2][i] = byte.MaxValue;
+                    codes[i] = 1;
+                }
+            }
+        }
+        private int[] orange_ry(int n, byte[] rgb, int tp_c, int depth, bool rev, int x_phase)
+        {
+            float step = 256.0f / n;
+            int ck = 0;
+            if (rgb[0] >= 256.0f - step * 2.0f && rgb[2] < step && Math.Abs(rgb[1] - rgb[0] / 2.0f) <= step)
+            {
+                ck = 1;
+            }
+            else if (rgb[0] < step && rgb[2] < step && Math.Abs(rgb[1] - 128.0f) <= step)
+            {
+                ck = 2;
+            }
+            return new int[] { ck, ck };
         }
         private void rev_cng(ref bool rev)
         {
