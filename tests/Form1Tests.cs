@@ -145,6 +145,24 @@ namespace _88grap.Tests
         }
 
         [Fact]
+        public void BatchMultiThread_KeepsEachPicturesOwnSize()
+        {
+            Assert.NotEqual(IntPtr.Zero, f.Handle);
+            Ctl<CheckBox>("cb_resize_x").Checked = true;
+            Ctl<NumericUpDown>("nm_x").Value = 320;
+            string dir = Path.Combine(work, "multi");
+            string wide = Picture(Path.Combine("multi", "wide.png"), 64, 32), tall = Picture(Path.Combine("multi", "tall.png"), 32, 64);
+            using (var b = Convert(wide, dir))
+            {
+                Assert.Equal(new Size(320, 160), b.Size);
+            }
+            using (var b = System.Threading.Tasks.Task.Run(() => Convert(tall, dir)).Result)
+            {
+                Assert.Equal(new Size(320, 640), b.Size);
+            }
+        }
+
+        [Fact]
         public void BgLoad_GivesNullWithoutAPicture()
         {
             string txt = Path.Combine(work, "x.txt");

@@ -808,6 +808,9 @@ namespace _88grap
             }
         }
 
+        [ThreadStatic]
+        static int[] ps_out_size;//bg_loadが決めた出力サイズ(スレッドごと)
+
         /// <summary>
         /// 画像を読み込み、出力サイズと密度に合わせて縮小し、各種補正をかける。
         /// 読めない画像やサイズ不正ならnull。
@@ -862,12 +865,10 @@ namespace _88grap
                 org.Dispose();
                 return null;
             }
-            if (nm_x.Value != x)
-            {
+            ps_out_size = new int[] { x, y };
+            if (!InvokeRequired)
+            {//X_Size, Y_Sizeに書き戻す(マルチスレッドの作業スレッドからは触れない)
                 nm_x.Value = x;
-            }
-            if (nm_y.Value != y)
-            {
                 nm_y.Value = y;
             }
 
@@ -1492,8 +1493,8 @@ namespace _88grap
             if (!cb_dot_by.Checked)
             {
                 Bitmap bmp22 = new Bitmap(
-                  (int)nm_x.Value,
-                 (int)nm_y.Value,
+                  ps_out_size[0],
+                 ps_out_size[1],
                  System.Drawing.Imaging.PixelFormat.Format24bppRgb);
                 Graphics g3 = Graphics.FromImage(bmp22);
                 g3.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
