@@ -20,8 +20,18 @@ namespace _88grap
 
         public void BeginAccess()
         {
-            data = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height), ImageLockMode.ReadWrite, bmp.PixelFormat);
-            bpp = Image.GetPixelFormatSize(bmp.PixelFormat) / 8;
+            PixelFormat pf = bmp.PixelFormat;
+            ImageLockMode mode = ImageLockMode.ReadWrite;
+            if (pf != PixelFormat.Format24bppRgb)
+            {//24bit以外(インデックス、16bit等)は32bitとして読み書きする
+                pf = PixelFormat.Format32bppArgb;
+            }
+            if ((bmp.PixelFormat & PixelFormat.Indexed) != 0)
+            {//インデックス画像は読むだけ
+                mode = ImageLockMode.ReadOnly;
+            }
+            data = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height), mode, pf);
+            bpp = Image.GetPixelFormatSize(pf) / 8;
             buf = new byte[data.Stride * bmp.Height];
             Marshal.Copy(data.Scan0, buf, 0, buf.Length);
         }

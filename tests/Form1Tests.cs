@@ -138,10 +138,15 @@ namespace _88grap.Tests
             string dir = Path.Combine(work, "album");
             Picture(Path.Combine("album", "a.png"));
             Picture(Path.Combine("album", "sub", "b.png"));
+            Picture(Path.Combine("album", "sub", "a.jpg"));
+            Picture(Path.Combine("album", "c"));
             File.WriteAllText(Path.Combine(dir, "note.txt"), "no picture");
             var done = Directory.GetFiles(dir, "*", SearchOption.AllDirectories).Select(p => Convert(p, dir)).Where(b => b != null).ToList();
-            Assert.Equal(2, done.Count);
-            Assert.Equal(new[] { "a.png", "b.png" }, Directory.GetFiles(Path.Combine(work, "album_sor")).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Equal(4, done.Count);
+            string sor = Path.Combine(work, "album_sor");
+            // a picture whose name another one shares keeps its folder and extension, and none is overwritten
+            Assert.Equal(new[] { "a.png.png", "b.png", "c.png", Path.Combine("sub", "a.jpg.png") },
+                Directory.GetFiles(sor, "*", SearchOption.AllDirectories).Select(p => p.Substring(sor.Length + 1)).OrderBy(n => n, StringComparer.Ordinal));
         }
 
         [Fact]
@@ -401,6 +406,53 @@ namespace _88grap.Tests
             Assert.Equal(new[] { 2, 2 }, Ck(0, 128, 0));
             Assert.Equal(new[] { 0, 0 }, Ck(255, 0, 0));
             Assert.Equal(new[] { 0, 0 }, Ck(128, 128, 128));
+        }
+
+        [Fact]
+        public void Pc60DarkGreen_FollowsABlueDotWithGreen()
+        {
+            var px = new[] { new byte[2], new byte[2], new byte[2] };
+            object[] args = { px, new[] { 2, 2 }, new[] { new byte[2], new byte[2], new byte[2] }, 1, new[] { true, true, true }, new[] { new int[2], new int[2] } };
+            Call("set_green", args);
+            px = (byte[][])args[0];
+            Assert.Equal(new byte[] { 0, 0, 255 }, new[] { px[0][0], px[1][0], px[2][0] });
+            Assert.Equal(new byte[] { 0, 255, 0 }, new[] { px[0][1], px[1][1], px[2][1] });
+        }
+
+        [Fact]
+        public void AttributeCell_TakesItsMostCommonColour()
+        {
+            var cell = new List<Color[]> { new[] { Color.Lime, Color.Red, Color.Lime, Color.Blue, Color.Blue, Color.Blue } };
+            Assert.Equal(Blue, ((Color)Call("attr_ary", cell)).ToArgb());
+        }
+
+        [Fact]
+        public void Pc80Mk2Zones_LeaveNoGapBetweenThem()
+        {
+            var re = (byte[][])Call("col_set_til_80mk2", 7, new byte[] { 213, 213, 213 }, 0, 1, false, 0);
+            Assert.All(re, ch => Assert.Equal(new byte[] { 255, 0 }, ch));
+        }
+
+        [Fact]
+        public void AnalogPalette_WeighsAllThreeChannels()
+        {
+            typeof(Form1).GetField("pset_gray_dig", All).SetValue(null, false);
+            var max2 = new int[16][];
+            using (var b = new Bitmap(4, 1))
+            {
+                Color[] px = { Color.FromArgb(255, 255, 255), Color.FromArgb(200, 200, 200), Color.FromArgb(30, 30, 30), Color.FromArgb(40, 40, 0) };
+                for (int x = 0; x < 4; x++)
+                {
+                    b.SetPixel(x, 0, px[x]);
+                }
+                object bp = Activator.CreateInstance(typeof(Form1).Assembly.GetType("_88grap.BitmapPlus"), All, null, new object[] { b }, null);
+                bp.GetType().GetMethod("BeginAccess").Invoke(bp, null);
+                object[] args = { new[] { 255, 255, 255 }, new int[3], bp, 4, 1, max2, 16 };
+                Call("pal_setting", args);
+                max2 = (int[][])args[5];
+            }
+            Assert.Equal(new[] { 40, 40, 0 }, max2[0]);//最も暗い色
+            Assert.Equal(new[] { 200, 200, 200 }, max2[7]);
         }
     }
 }

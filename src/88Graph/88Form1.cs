@@ -572,8 +572,13 @@ namespace _88grap
                         if (rb2) { ckform = ".jpg"; texform = ImageFormat.Jpeg; }
                         if (rb3) { ckform = ".bmp"; texform = ImageFormat.Bmp; }
                         int nn = t.LastIndexOf('.');
-                        string no_ext = t.Substring(0, nn);
+                        string no_ext = nn < 0 ? t : t.Substring(0, nn);
+                        if (Array.FindAll(files, f => string.Equals(Path.GetFileNameWithoutExtension(f), no_ext, StringComparison.OrdinalIgnoreCase)).Length > 1)
+                        {//同じ名前の画像があれば元のフォルダと拡張子を残す(上書きしない)
+                            no_ext = fullpath.Substring(path.Length).TrimStart(Path.DirectorySeparatorChar);
+                        }
                         string rs_fn = init.f_work + Path.DirectorySeparatorChar + Path.GetFileName(path) + "_sor" + Path.DirectorySeparatorChar + no_ext + ckform;
+                        Directory.CreateDirectory(Path.GetDirectoryName(rs_fn));
                         ckflagok = false;
                         switch ((byte)Convert.ToInt32(pset_gray))
                         {
@@ -609,8 +614,13 @@ namespace _88grap
                         if (rb2) { ckform = ".jpg"; texform = ImageFormat.Jpeg; }
                         if (rb3) { ckform = ".bmp"; texform = ImageFormat.Bmp; }
                         int nn = t.LastIndexOf('.');
-                        string no_ext = t.Substring(0, nn);
+                        string no_ext = nn < 0 ? t : t.Substring(0, nn);
+                        if (Array.FindAll(files, f => string.Equals(Path.GetFileNameWithoutExtension(f), no_ext, StringComparison.OrdinalIgnoreCase)).Length > 1)
+                        {//同じ名前の画像があれば元のフォルダと拡張子を残す(上書きしない)
+                            no_ext = fullpath.Substring(path.Length).TrimStart(Path.DirectorySeparatorChar);
+                        }
                         string rs_fn = init.f_work + Path.DirectorySeparatorChar + Path.GetFileName(path) + "_sor" + Path.DirectorySeparatorChar + no_ext + ckform;
+                        Directory.CreateDirectory(Path.GetDirectoryName(rs_fn));
                         ckflagok = false;
                         switch ((byte)Convert.ToInt32(pset_gray))
                         {
@@ -697,14 +707,20 @@ namespace _88grap
             float b_comb_w = b_comb[0], b_comb_h = b_comb[1];
             Bitmap org = bg_load(fullpath, b_comb_h, pset_gray, new bool[] { rsiz1, rsiz2 }, b_comb_w, ps_b_size, ps_ck_80attr);
             if (org == null) { return null; }
+            string[] files = Directory.GetFiles(path, "*", SearchOption.AllDirectories);
             ImageFormat texform = ImageFormat.Png;
             string ckform = ".png";
             if (rb_gif.Checked) { ckform = ".gif"; texform = ImageFormat.Gif; }
             if (rb_jpg.Checked) { ckform = ".jpg"; texform = ImageFormat.Jpeg; }
             if (rb_bmp.Checked) { ckform = ".bmp"; texform = ImageFormat.Bmp; }
             int nn = t.LastIndexOf('.');
-            string no_ext = t.Substring(0, nn);
+            string no_ext = nn < 0 ? t : t.Substring(0, nn);
+            if (Array.FindAll(files, f => string.Equals(Path.GetFileNameWithoutExtension(f), no_ext, StringComparison.OrdinalIgnoreCase)).Length > 1)
+            {//同じ名前の画像があれば元のフォルダと拡張子を残す(上書きしない)
+                no_ext = fullpath.Substring(path.Length).TrimStart(Path.DirectorySeparatorChar);
+            }
             string rs_fn = init.f_work + Path.DirectorySeparatorChar + Path.GetFileName(path) + "_sor" + Path.DirectorySeparatorChar + no_ext + ckform;
+            Directory.CreateDirectory(Path.GetDirectoryName(rs_fn));
             ckflagok = false;
             switch ((byte)Convert.ToInt32(pset_gray))
             {

@@ -710,17 +710,12 @@ namespace _88grap
                         if (all_c[y][x] == Color.FromArgb(1, 1, 1, 1))
                         {//null判定=ignore
                             all_b[y][x] = 0;//null判定を0に
-                            x = xre;//null判定の時のみx情報の属性を上書き
                             break;
                         }
                         if (all_c[y][x] == col2[xre])
                         {//色数のカウント
                             all_b[y][x]++;
                             col2[xre] = Color.FromArgb(1, 1, 1, 1);//二度と検死されないよう潰す
-                        }
-                        if (xre == col2.Length - 1)
-                        {
-                            x = xre;//光割り判定の座標を上書き
                         }
                     }
                 }
@@ -860,7 +855,7 @@ namespace _88grap
                 {
                     for (int j = dt2; j >= 0; j--)
                     {
-                        if (col[i] > (float)(256f / dt21 * j + th) && col[i] <= (float)(255f / dt21 * (j + 1) + th))
+                        if (col[i] > (float)(256f / dt21 * j + th) && col[i] <= (float)(256f / dt21 * (j + 1) + th))
                         {//判定ゾーンかどうか判定
                             if (j % 2 == 1)
                             {//1,3,5・・・の時の判定

@@ -190,7 +190,7 @@ namespace _88grap
                     && bmp_fil[1] >= ka_min4
                     && bmp_fil[2] <= ka_min
                     && bmp_fil[1] <= ka_min
-                    && bmp_fil[1] < ka_min2)
+                    && bmp_fil[0] < ka_min2)
                 {
                     pal.Add(new[] { 12, bmp_fil[0], bmp_fil[1], bmp_fil[2] });
                 }
@@ -960,7 +960,8 @@ namespace _88grap
 
 
 
-            BitmapPlus deny = new BitmapPlus(lib.mono_bmp_kaku(bmp));
+            Bitmap mono = lib.mono_bmp_kaku(bmp);
+            BitmapPlus deny = new BitmapPlus(mono);
             bp_nr.BeginAccess();
             deny.BeginAccess();
 
@@ -1477,6 +1478,7 @@ namespace _88grap
 
             bp_bk.EndAccess();
             deny.EndAccess();
+            mono.Dispose();
 
             bp_nr.EndAccess();
 
@@ -1489,6 +1491,7 @@ namespace _88grap
             g2.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
             g2.DrawImage(bmp_back, 0, 0, bmp_back.Width, bmp_back.Height);
             g2.Dispose();
+            bmp_back.Dispose();
 
             if (!cb_dot_by.Checked)
             {
@@ -1500,6 +1503,7 @@ namespace _88grap
                 g3.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
                 g3.DrawImage(bmp_back2, 0, 0, bmp22.Width, bmp22.Height);
                 g3.Dispose();
+                bmp_back2.Dispose();
                 bmp_back2 = bmp22;
 
             }

@@ -101,7 +101,7 @@ namespace _88grap
                         }
                         else
                         {//magnを出す
-                            o_ret[0][0] = 0;
+                            o_ret[0][0] = o_ret[1][0] = 0;
                             o_ret[2][0] = 0;
                         }
                     }
@@ -644,7 +644,7 @@ namespace _88grap
                     switch (pl[i][0])
                     {
                         case 0:
-                            var di = Math.Abs(-pl[i][0] - pl[i][1] - pl[i][2]);
+                            var di = Math.Abs(-pl[i][1] - pl[i][2] - pl[i][3]);
                             var dif = di;
                             if (pl[i][1] == 0 && pl[i][2] == 0 && pl[i][3] == 0)
                             {
@@ -705,8 +705,8 @@ namespace _88grap
                             imc[6] = true;
                             break;
                         case 7:
-                            var yi = Math.Abs(pl[i][0] + pl[i][1] + pl[i][2] - 669f);
-                            var d = Math.Abs((pl[i][0] + pl[i][1] + pl[i][2]) / 3f - 255f);
+                            var yi = Math.Abs(pl[i][1] + pl[i][2] + pl[i][3] - 669f);
+                            var d = Math.Abs((pl[i][1] + pl[i][2] + pl[i][3]) / 3f - 255f);
                             P7.Add(new[] { (int)yi, pl[i][1], pl[i][2], pl[i][3], (int)d });
                             imc[7] = true;
                             break;
@@ -747,14 +747,14 @@ namespace _88grap
                             imc[13] = true;
                             break;
                         case 14:
-                            var ya5 = (pl[i][0] + pl[i][1] + pl[i][2]) / 3f;
-                            var ua5 = Math.Abs(pl[i][0] + pl[i][1] + pl[i][2] - 320);
+                            var ya5 = (pl[i][1] + pl[i][2] + pl[i][3]) / 3f;
+                            var ua5 = Math.Abs(pl[i][1] + pl[i][2] + pl[i][3] - 320);
                             Pe.Add(new[] { (int)ya5, pl[i][1], pl[i][2], pl[i][3], (int)ua5 });
                             imc[14] = true;
                             break;
                         case 15:
-                            var ya6 = (pl[i][0] + pl[i][1] + pl[i][2]) / 3f;
-                            var ua6 = Math.Abs(pl[i][0] + pl[i][1] + pl[i][2] - 128 - 16);
+                            var ya6 = (pl[i][1] + pl[i][2] + pl[i][3]) / 3f;
+                            var ua6 = Math.Abs(pl[i][1] + pl[i][2] + pl[i][3] - 128 - 16);
                             Pf.Add(new[] { (int)ya6, pl[i][1], pl[i][2], pl[i][3], (int)ua6 });
                             imc[15] = true;
                             break;

@@ -43,7 +43,7 @@ namespace _88grap
                     checked { o_col[0][1] = (o_col[1][1] = 0); }
                     o_col[2][1] = byte.MaxValue;
                 }
-                else if (o_col[0][0] != 0 && o_col[1][0] != 0 && o_col[2][0] == 0 && pix_org[0] == 129)
+                else if (o_col[0][0] == 0 && o_col[1][0] == 0 && o_col[2][0] != 0 && pix_org[0] == 129)
                 {
                     o_col[1][1] = byte.MaxValue;
                     checked { o_col[0][1] = (o_col[2][1] = 0); }
@@ -96,7 +96,7 @@ namespace _88grap
                     }
                     else if (bk[0][1] == 0 && bk[1][1] == 0 && bk[2][1] == 0 && bk_org[1] == 129)
                     {
-                        o_col[1][0] = 0;
+                        o_col[0][0] = 0;
                         o_col[1][0] = (o_col[2][0] = byte.MaxValue);
                     }
                     else if (tp_c == 0)
