@@ -573,10 +573,7 @@ namespace _88grap
                         if (rb3) { ckform = ".bmp"; texform = ImageFormat.Bmp; }
                         int nn = t.LastIndexOf('.');
                         string no_ext = nn < 0 ? t : t.Substring(0, nn);
-                        if (Array.FindAll(files, f => string.Equals(Path.GetFileNameWithoutExtension(f), no_ext, StringComparison.OrdinalIgnoreCase)).Length > 1)
-                        {//同じ名前の画像があれば元のフォルダと拡張子を残す(上書きしない)
-                            no_ext = fullpath.Substring(path.Length).TrimStart(Path.DirectorySeparatorChar);
-                        }
+                        no_ext = sor_name(files, fullpath, path, no_ext);
                         string rs_fn = init.f_work + Path.DirectorySeparatorChar + Path.GetFileName(path) + "_sor" + Path.DirectorySeparatorChar + no_ext + ckform;
                         Directory.CreateDirectory(Path.GetDirectoryName(rs_fn));
                         ckflagok = false;
@@ -615,10 +612,7 @@ namespace _88grap
                         if (rb3) { ckform = ".bmp"; texform = ImageFormat.Bmp; }
                         int nn = t.LastIndexOf('.');
                         string no_ext = nn < 0 ? t : t.Substring(0, nn);
-                        if (Array.FindAll(files, f => string.Equals(Path.GetFileNameWithoutExtension(f), no_ext, StringComparison.OrdinalIgnoreCase)).Length > 1)
-                        {//同じ名前の画像があれば元のフォルダと拡張子を残す(上書きしない)
-                            no_ext = fullpath.Substring(path.Length).TrimStart(Path.DirectorySeparatorChar);
-                        }
+                        no_ext = sor_name(files, fullpath, path, no_ext);
                         string rs_fn = init.f_work + Path.DirectorySeparatorChar + Path.GetFileName(path) + "_sor" + Path.DirectorySeparatorChar + no_ext + ckform;
                         Directory.CreateDirectory(Path.GetDirectoryName(rs_fn));
                         ckflagok = false;
@@ -700,6 +694,15 @@ namespace _88grap
             GC.Collect();
         }
 
+        private string sor_name(string[] files, string fullpath, string path, string no_ext)
+        {//同じ名前の画像があれば元のフォルダと拡張子を残す(上書きしない)
+            if (Array.FindAll(files, f => string.Equals(Path.GetFileNameWithoutExtension(f), no_ext, StringComparison.OrdinalIgnoreCase)).Length > 1)
+            {
+                return fullpath.Substring(path.Length).TrimStart(Path.DirectorySeparatorChar);
+            }
+            return no_ext;
+        }
+
         private Bitmap task_prc(string fullpath, string path, bool[] en_col, float[] b_comb, bool[] b_tp)
         {
             string t = Path.GetFileName(fullpath);
@@ -715,10 +718,7 @@ namespace _88grap
             if (rb_bmp.Checked) { ckform = ".bmp"; texform = ImageFormat.Bmp; }
             int nn = t.LastIndexOf('.');
             string no_ext = nn < 0 ? t : t.Substring(0, nn);
-            if (Array.FindAll(files, f => string.Equals(Path.GetFileNameWithoutExtension(f), no_ext, StringComparison.OrdinalIgnoreCase)).Length > 1)
-            {//同じ名前の画像があれば元のフォルダと拡張子を残す(上書きしない)
-                no_ext = fullpath.Substring(path.Length).TrimStart(Path.DirectorySeparatorChar);
-            }
+            no_ext = sor_name(files, fullpath, path, no_ext);
             string rs_fn = init.f_work + Path.DirectorySeparatorChar + Path.GetFileName(path) + "_sor" + Path.DirectorySeparatorChar + no_ext + ckform;
             Directory.CreateDirectory(Path.GetDirectoryName(rs_fn));
             ckflagok = false;
