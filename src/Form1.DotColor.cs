@@ -15,22 +15,22 @@ namespace _88grap
             {
                 if (bk[0][1] == 0 && bk[1][1] != 0 && bk[2][1] == 0 && bk_org[1] == 129)
                 {
-                    checked { o_col[0][0] = (o_col[1][0] = 0); }
+                    o_col[0][0] = o_col[1][0] = 0;
                     o_col[2][0] = byte.MaxValue;
                 }
                 else if (bk[0][1] == 0 && bk[1][1] == 0 && bk[2][1] != 0 && bk_org[1] == 129)
                 {
                     o_col[1][0] = byte.MaxValue;
-                    checked { o_col[0][0] = (o_col[2][0] = 0); }
+                    o_col[0][0] = o_col[2][0] = 0;
                 }
                 else if (tp_c == 0)
                 {
                     o_col[1][0] = byte.MaxValue;
-                    checked { o_col[0][0] = (o_col[2][0] = 0); }
+                    o_col[0][0] = o_col[2][0] = 0;
                 }
                 else
                 {
-                    checked { o_col[0][0] = (o_col[1][0] = 0); }
+                    o_col[0][0] = o_col[1][0] = 0;
                     o_col[2][0] = byte.MaxValue;
                 }
                 pix_org[0] = 129;
@@ -40,46 +40,43 @@ namespace _88grap
             {
                 if (o_col[0][0] == 0 && o_col[1][0] != 0 && o_col[2][0] == 0 && pix_org[0] == 129)
                 {
-                    checked { o_col[0][1] = (o_col[1][1] = 0); }
+                    o_col[0][1] = o_col[1][1] = 0;
                     o_col[2][1] = byte.MaxValue;
                 }
                 else if (o_col[0][0] == 0 && o_col[1][0] == 0 && o_col[2][0] != 0 && pix_org[0] == 129)
                 {
                     o_col[1][1] = byte.MaxValue;
-                    checked { o_col[0][1] = (o_col[2][1] = 0); }
+                    o_col[0][1] = o_col[2][1] = 0;
                 }
                 else if (tp_c == 0)
                 {
                     o_col[1][1] = byte.MaxValue;
-                    checked { o_col[0][1] = (o_col[2][1] = 0); }
+                    o_col[0][1] = o_col[2][1] = 0;
                 }
                 else
                 {
-                    checked { o_col[0][1] = (o_col[1][1] = 0); }
+                    o_col[0][1] = o_col[1][1] = 0;
                     o_col[2][1] = byte.MaxValue;
                 }
                 pix_org[1] = 129;
                 done[1] = true;
             }
-            checked
+            for (int i = 0; i < 2; i++)
             {
-                for (int i = 0; i < 2; i++)
+                if (!cb_col[0])
                 {
-                    if (!cb_col[0])
-                    {
-                        o_col[0][i] = 0;
-                    }
-                    if (!cb_col[1])
-                    {
-                        o_col[1][i] = 0;
-                    }
-                    if (!cb_col[2])
-                    {
-                        o_col[2][i] = 0;
-                    }
+                    o_col[0][i] = 0;
                 }
-                return done;
+                if (!cb_col[1])
+                {
+                    o_col[1][i] = 0;
+                }
+                if (!cb_col[2])
+                {
+                    o_col[2][i] = 0;
+                }
             }
+            return done;
         }
         private bool[] set_green80(ref byte[][] o_col, int[] ck_org, byte[][] bk, int tp_c, bool[] cb_col, int pc80, int[][] b_bk_org_pix)
         {
@@ -92,21 +89,21 @@ namespace _88grap
                 {
                     if (bk[0][1] == 0 && bk[1][1] != 0 && bk[2][1] != 0 && bk_org[1] == 129)
                     {
-                        checked { o_col[0][0] = (o_col[2][0] = 0); }
+                        o_col[0][0] = o_col[2][0] = 0;
                     }
                     else if (bk[0][1] == 0 && bk[1][1] == 0 && bk[2][1] == 0 && bk_org[1] == 129)
                     {
                         o_col[0][0] = 0;
-                        o_col[1][0] = (o_col[2][0] = byte.MaxValue);
+                        o_col[1][0] = o_col[2][0] = byte.MaxValue;
                     }
                     else if (tp_c == 0)
                     {
                         o_col[0][0] = 0;
-                        o_col[1][0] = (o_col[2][0] = byte.MaxValue);
+                        o_col[1][0] = o_col[2][0] = byte.MaxValue;
                     }
                     else
                     {
-                        checked { o_col[0][0] = (o_col[1][0] = (o_col[2][0] = 0)); }
+                        o_col[0][0] = o_col[1][0] = o_col[2][0] = 0;
                     }
                     pix_org[0] = 129;
                     done[0] = true;
@@ -115,21 +112,21 @@ namespace _88grap
                 {
                     if (o_col[0][0] == 0 && o_col[1][0] != 0 && o_col[2][0] != 0 && pix_org[0] == 129)
                     {
-                        checked { o_col[0][1] = (o_col[2][1] = 0); }
+                        o_col[0][1] = o_col[2][1] = 0;
                     }
                     else if (o_col[0][0] == 0 && o_col[1][0] == 0 && o_col[2][0] == 0 && pix_org[0] == 129)
                     {
                         o_col[1][1] = 0;
-                        o_col[0][1] = (o_col[2][1] = byte.MaxValue);
+                        o_col[0][1] = o_col[2][1] = byte.MaxValue;
                     }
                     else if (tp_c == 0)
                     {
                         o_col[1][1] = 0;
-                        o_col[0][1] = (o_col[2][1] = byte.MaxValue);
+                        o_col[0][1] = o_col[2][1] = byte.MaxValue;
                     }
                     else
                     {
-                        checked { o_col[0][1] = (o_col[1][1] = (o_col[2][1] = 0)); }
+                        o_col[0][1] = o_col[1][1] = o_col[2][1] = 0;
                     }
                     done[1] = true;
                     pix_org[1] = 129;
@@ -141,21 +138,21 @@ namespace _88grap
                 {
                     if (bk[0][1] == 0 && bk[1][1] != 0 && bk[2][1] == 0 && bk_org[1] == 129)
                     {
-                        checked { o_col[0][0] = (o_col[2][0] = 0); }
+                        o_col[0][0] = o_col[2][0] = 0;
                     }
                     else if (bk[0][1] == 0 && bk[1][1] == 0 && bk[2][1] == 0 && bk_org[1] == 129)
                     {
                         o_col[1][0] = byte.MaxValue;
-                        checked { o_col[0][0] = (o_col[2][0] = 0); }
+                        o_col[0][0] = o_col[2][0] = 0;
                     }
                     else if (tp_c == 0)
                     {
                         o_col[1][0] = byte.MaxValue;
-                        checked { o_col[0][0] = (o_col[2][0] = 0); }
+                        o_col[0][0] = o_col[2][0] = 0;
                     }
                     else
                     {
-                        checked { o_col[0][0] = (o_col[1][0] = (o_col[2][0] = 0)); }
+                        o_col[0][0] = o_col[1][0] = o_col[2][0] = 0;
                     }
                     done[0] = true;
                     pix_org[0] = 129;
@@ -164,45 +161,42 @@ namespace _88grap
                 {
                     if (o_col[0][0] == 0 && o_col[1][0] != 0 && o_col[2][0] == 0 && pix_org[0] == 129)
                     {
-                        checked { o_col[0][1] = (o_col[2][1] = 0); }
+                        o_col[0][1] = o_col[2][1] = 0;
                     }
                     else if (o_col[0][0] == 0 && o_col[1][0] == 0 && o_col[2][0] == 0 && pix_org[0] == 129)
                     {
                         o_col[1][1] = byte.MaxValue;
-                        checked { o_col[2][1] = (o_col[0][1] = 0); }
+                        o_col[2][1] = o_col[0][1] = 0;
                     }
                     else if (tp_c == 0)
                     {
                         o_col[1][1] = byte.MaxValue;
-                        checked { o_col[0][1] = (o_col[2][1] = 0); }
+                        o_col[0][1] = o_col[2][1] = 0;
                     }
                     else
                     {
-                        checked { o_col[0][1] = (o_col[1][1] = (o_col[2][1] = 0)); }
+                        o_col[0][1] = o_col[1][1] = o_col[2][1] = 0;
                     }
                     done[1] = true;
                     pix_org[1] = 129;
                 }
             }
-            checked
+            for (int i = 0; i < 2; i++)
             {
-                for (int i = 0; i < 2; i++)
+                if (!cb_col[0])
                 {
-                    if (!cb_col[0])
-                    {
-                        o_col[0][i] = 0;
-                    }
-                    if (!cb_col[1])
-                    {
-                        o_col[1][i] = 0;
-                    }
-                    if (!cb_col[2])
-                    {
-                        o_col[2][i] = 0;
-                    }
+                    o_col[0][i] = 0;
                 }
-                return done;
+                if (!cb_col[1])
+                {
+                    o_col[1][i] = 0;
+                }
+                if (!cb_col[2])
+                {
+                    o_col[2][i] = 0;
+                }
             }
+            return done;
         }
         private bool[] set_orange(ref byte[][] o_col, int[] ck_org, byte[][] bk, int tp_c, bool[] cb_col, int[][] b_bk_org_pix)
         {
@@ -213,23 +207,23 @@ namespace _88grap
             {
                 if (bk[0][1] != 0 && bk[1][1] == 0 && bk[2][1] == 0 && bk_org[1] == 128)
                 {
-                    o_col[0][0] = (o_col[1][0] = byte.MaxValue);
-                    checked { o_col[2][0] = 0; }
+                    o_col[0][0] = o_col[1][0] = byte.MaxValue;
+                    o_col[2][0] = 0;
                 }
                 else if (bk[0][1] != 0 && bk[1][1] != 0 && bk[2][1] == 0 && bk_org[1] == 128)
                 {
                     o_col[0][0] = byte.MaxValue;
-                    checked { o_col[1][0] = (o_col[2][0] = 0); }
+                    o_col[1][0] = o_col[2][0] = 0;
                 }
                 else if (tp_c == 0)
                 {
                     o_col[0][0] = byte.MaxValue;
-                    checked { o_col[1][0] = (o_col[2][0] = 0); }
+                    o_col[1][0] = o_col[2][0] = 0;
                 }
                 else
                 {
-                    o_col[0][0] = (o_col[1][0] = byte.MaxValue);
-                    checked { o_col[2][0] = 0; }
+                    o_col[0][0] = o_col[1][0] = byte.MaxValue;
+                    o_col[2][0] = 0;
                 }
                 pix_org[0] = 128;
                 done[0] = true;
@@ -238,52 +232,49 @@ namespace _88grap
             {
                 if (o_col[0][0] != 0 && o_col[1][0] == 0 && o_col[2][0] == 0 && pix_org[0] == 128)
                 {
-                    o_col[0][1] = (o_col[1][1] = byte.MaxValue);
-                    checked { o_col[2][1] = 0; }
+                    o_col[0][1] = o_col[1][1] = byte.MaxValue;
+                    o_col[2][1] = 0;
                 }
                 else if (o_col[0][0] != 0 && o_col[1][0] != 0 && o_col[2][0] == 0 && pix_org[0] == 128)
                 {
                     o_col[0][1] = byte.MaxValue;
-                    checked { o_col[1][1] = (o_col[2][1] = 0); }
+                    o_col[1][1] = o_col[2][1] = 0;
                 }
                 else if (tp_c == 0)
                 {
                     o_col[0][1] = byte.MaxValue;
-                    checked { o_col[1][1] = (o_col[2][1] = 0); }
+                    o_col[1][1] = o_col[2][1] = 0;
                 }
                 else
                 {
-                    o_col[0][1] = (o_col[1][1] = byte.MaxValue);
-                    checked { o_col[2][1] = 0; }
+                    o_col[0][1] = o_col[1][1] = byte.MaxValue;
+                    o_col[2][1] = 0;
                 }
                 pix_org[1] = 128;
                 done[1] = true;
             }
-            checked
+            for (int i = 0; i < 2; i++)
             {
-                for (int i = 0; i < 2; i++)
+                if (!cb_col[0])
                 {
-                    if (!cb_col[0])
-                    {
-                        o_col[0][i] = 0;
-                    }
-                    if (!cb_col[1])
-                    {
-                        o_col[1][i] = 0;
-                    }
-                    if (!cb_col[2])
-                    {
-                        o_col[2][i] = 0;
-                    }
+                    o_col[0][i] = 0;
                 }
-                return done;
+                if (!cb_col[1])
+                {
+                    o_col[1][i] = 0;
+                }
+                if (!cb_col[2])
+                {
+                    o_col[2][i] = 0;
+                }
             }
+            return done;
         }
         private bool[] til_60(ref byte[][] work, int tp_c, byte[][] o_col, int[] bk_codes, int[] codes)
         {
             bk_codes[0] = codes[0];
             bk_codes[1] = codes[1];
-            codes[0] = (codes[1] = 0);
+            codes[0] = codes[1] = 0;
             bool[] done = new bool[2];
             for (int i = 0; i < 2; i++)
             {
@@ -293,7 +284,7 @@ namespace _88grap
                 }
                 if (o_col[0][i] != 0 && o_col[1][i] != 0)
                 {
-                    work[0][i] = (work[1][i] = byte.MaxValue);
+                    work[0][i] = work[1][i] = byte.MaxValue;
                     work[2][i] = 0;
                     codes[i] = 7;
                 }
@@ -306,7 +297,7 @@ namespace _88grap
                         c = 1;
                         codes[i] = 5;
                     }
-                    work[0][i] = (work[1][i] = (work[2][i] = 0));
+                    work[0][i] = work[1][i] = work[2][i] = 0;
                     if ((tp_c + i) % 2 == 0)
                     {
                         work[c][i] = byte.MaxValue;
@@ -405,11 +396,11 @@ namespace _88grap
                         {
                             if (lv_r[i] == 64 && ((col_pix[0][i] == 0 && col_pix[1][i] == 0 && col_pix[2][i] == 0) || (col_pix[0][i] == 128 && col_pix[1][i] == 128 && col_pix[2][i] == 128)))
                             {
-                                col_pix[0][i] = (col_pix[1][i] = (col_pix[2][i] = 64));
+                                col_pix[0][i] = col_pix[1][i] = col_pix[2][i] = 64;
                             }
                             else if (col_pix[0][i] == 0 && col_pix[1][i] == 0 && col_pix[2][i] == 0 && bmpCol.R < 128 && bmpCol.G < 128 && bmpCol.B < 128 && bmpCol.R > 31 && bmpCol.G > 31 && bmpCol.B > 31)
                             {
-                                col_pix[0][i] = (col_pix[1][i] = (col_pix[2][i] = 64));
+                                col_pix[0][i] = col_pix[1][i] = col_pix[2][i] = 64;
                             }
                         }
                     }
@@ -507,11 +498,11 @@ namespace _88grap
                         if (til_opt == 1)
                         {
                             flags[0] = til_whit80mk2(ref work, tp_c, para2[1], o_col, para1, b_til_p[2], b_til_p[3]);
-                            flags[1] = (flags[2] = new bool[]
+                            flags[1] = flags[2] = new bool[]
                             {
                                 false,
                                 false
-                            });
+                            };
                         }
                         else
                         {
@@ -625,7 +616,7 @@ namespace _88grap
                         0
                     };
                     byte[] gray_pix = col_set_til(ref til_col[0], bmpCol.R, tp_c, depth[0], cb_opt, ref lv);
-                    col_pix[0] = (col_pix[1] = (col_pix[2] = gray_pix));
+                    col_pix[0] = col_pix[1] = col_pix[2] = gray_pix;
                     if (gray_pix[0] == 0 || gray_pix[0] == 128)
                     {
                         blk[0] = Color.FromArgb(10, 10, 10, 10);
@@ -642,25 +633,22 @@ namespace _88grap
         }
         private void col_64_ck(ref int[] o_col1, ref int[] o_col2, ref int[] o_col3)
         {
-            checked
+            for (int i = 0; i < 2; i++)
             {
-                for (int i = 0; i < 2; i++)
+                if (o_col1[i] < 102 && o_col2[i] < 102 && o_col3[i] < 102)
                 {
-                    if (o_col1[i] < 102 && o_col2[i] < 102 && o_col3[i] < 102)
+                    if (o_col1[i] > 47 && o_col2[i] > 47 && o_col3[i] > 47)
                     {
-                        if (o_col1[i] > 47 && o_col2[i] > 47 && o_col3[i] > 47)
-                        {
-                            o_col1[i] = (o_col2[i] = (o_col3[i] = 64));
-                        }
-                        else
-                        {
-                            o_col1[i] = (o_col2[i] = (o_col3[i] = 0));
-                        }
+                        o_col1[i] = o_col2[i] = o_col3[i] = 64;
                     }
                     else
                     {
-                        o_col1[i] = (o_col2[i] = (o_col3[i] = 0));
+                        o_col1[i] = o_col2[i] = o_col3[i] = 0;
                     }
+                }
+                else
+                {
+                    o_col1[i] = o_col2[i] = o_col3[i] = 0;
                 }
             }
         }
