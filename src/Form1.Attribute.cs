@@ -19,7 +19,7 @@ namespace _88grap
                 Color col = palette[ck_80mk2_c];
                 for (int i = 0; i < palette.Length; i++)
                 {
-                    if (i != ck_80mk2_c && i != (int)2 && i != (int)4 && i != (int)0)
+                    if (i != ck_80mk2_c && i != 2 && i != 4 && i != 0)
                     {
                         palette[i] = Color.FromArgb(255, 0, 0, 0);
                     }
@@ -30,7 +30,7 @@ namespace _88grap
             {
                 for (int i = 0; i < palette.Length; i++)
                 {
-                    if (i != (int)1 && i != (int)2 && i != (int)4 && i != (int)6)
+                    if (i != 1 && i != 2 && i != 4 && i != 6)
                     {
                         palette[i] = Color.FromArgb(255, 0, 0, 0);
                     }
@@ -45,34 +45,34 @@ namespace _88grap
             byte f = 0xff;
             byte h = 0x80;
             byte q = 0x40;
-            pal[0] = Color.FromArgb(255, (int)b, (int)b, (int)b);//黒 b
-            pal[1] = Color.FromArgb(255, (int)b, (int)b, (int)f);//青 c
-            pal[2] = Color.FromArgb(255, (int)f, (int)b, (int)b);//赤 e
-            pal[3] = Color.FromArgb(255, (int)f, (int)b, (int)f);//紫 f
-            pal[4] = Color.FromArgb(255, (int)b, (int)f, (int)b);//緑 b
-            pal[5] = Color.FromArgb(255, (int)b, (int)f, (int)f);//水 b
-            pal[6] = Color.FromArgb(255, (int)f, (int)f, (int)b);//黄 f
-            pal[7] = Color.FromArgb(255, (int)f, (int)f, (int)f);//白 e
-            pal[8] = Color.FromArgb(255, (int)b, (int)b, (int)h);//dc
-            pal[9] = Color.FromArgb(255, (int)h, (int)b, (int)b);//de
-            pal[10] = Color.FromArgb(255, (int)h, (int)b, (int)h);//df
-            pal[11] = Color.FromArgb(255, (int)b, (int)h, (int)b);//db
-            pal[12] = Color.FromArgb(255, (int)b, (int)h, (int)h);//db
-            pal[13] = Color.FromArgb(255, (int)h, (int)h, (int)b);//dg
-            pal[14] = Color.FromArgb(255, (int)h, (int)h, (int)h);//dh 8
-            pal[15] = Color.FromArgb(255, (int)q, (int)q, (int)q);
-            pal[16] = Color.FromArgb(255, (int)f, (int)f, (int)h);
-            pal[17] = Color.FromArgb(255, (int)h, (int)f, (int)f);
-            pal[18] = Color.FromArgb(255, (int)h, (int)f, (int)h);
-            pal[19] = Color.FromArgb(255, (int)f, (int)h, (int)f);
-            pal[20] = Color.FromArgb(255, (int)f, (int)h, (int)h);
-            pal[21] = Color.FromArgb(255, (int)h, (int)h, (int)f);
-            pal[22] = Color.FromArgb(255, (int)b, (int)h, (int)f);
-            pal[23] = Color.FromArgb(255, (int)b, (int)f, (int)h);
-            pal[24] = Color.FromArgb(255, (int)h, (int)b, (int)f);
-            pal[25] = Color.FromArgb(255, (int)h, (int)f, (int)b);
-            pal[26] = Color.FromArgb(255, (int)f, (int)h, (int)b);
-            pal[27] = Color.FromArgb(255, (int)f, (int)b, (int)h);
+            pal[0] = Color.FromArgb(255, b, b, b);//黒 b
+            pal[1] = Color.FromArgb(255, b, b, f);//青 c
+            pal[2] = Color.FromArgb(255, f, b, b);//赤 e
+            pal[3] = Color.FromArgb(255, f, b, f);//紫 f
+            pal[4] = Color.FromArgb(255, b, f, b);//緑 b
+            pal[5] = Color.FromArgb(255, b, f, f);//水 b
+            pal[6] = Color.FromArgb(255, f, f, b);//黄 f
+            pal[7] = Color.FromArgb(255, f, f, f);//白 e
+            pal[8] = Color.FromArgb(255, b, b, h);//dc
+            pal[9] = Color.FromArgb(255, h, b, b);//de
+            pal[10] = Color.FromArgb(255, h, b, h);//df
+            pal[11] = Color.FromArgb(255, b, h, b);//db
+            pal[12] = Color.FromArgb(255, b, h, h);//db
+            pal[13] = Color.FromArgb(255, h, h, b);//dg
+            pal[14] = Color.FromArgb(255, h, h, h);//dh 8
+            pal[15] = Color.FromArgb(255, q, q, q);
+            pal[16] = Color.FromArgb(255, f, f, h);
+            pal[17] = Color.FromArgb(255, h, f, f);
+            pal[18] = Color.FromArgb(255, h, f, h);
+            pal[19] = Color.FromArgb(255, f, h, f);
+            pal[20] = Color.FromArgb(255, f, h, h);
+            pal[21] = Color.FromArgb(255, h, h, f);
+            pal[22] = Color.FromArgb(255, b, h, f);
+            pal[23] = Color.FromArgb(255, b, f, h);
+            pal[24] = Color.FromArgb(255, h, b, f);
+            pal[25] = Color.FromArgb(255, h, f, b);
+            pal[26] = Color.FromArgb(255, f, h, b);
+            pal[27] = Color.FromArgb(255, f, b, h);
             return pal;
         }
         private void cng_col_pal(Color[] pale, ref Color[] o_col, Color[] dig)
@@ -222,12 +222,11 @@ namespace _88grap
         {
             for (int y = sy; y < ey; y++)
             {
-                Color[] datay = new Color[col[y - sy].Length];
-                datay = col[y - sy];
+                Color[] datay = col[y - sy];
                 for (int x = sx; x < ex; x++)
                 {
                     Color tmp = datay[x - sx];
-                    bmpR.SetPixel(x, y, Color.FromArgb(255, (int)tmp.R, (int)tmp.G, (int)tmp.B));
+                    bmpR.SetPixel(x, y, Color.FromArgb(255, tmp.R, tmp.G, tmp.B));
                 }
             }
         }
@@ -236,7 +235,7 @@ namespace _88grap
             int ary = 0;
             for (int i = 0; i < col_cng.Count; i++)
             {
-                Color tmp = Color.FromArgb((int)col_cng[i].A, (int)col_cng[i].R, (int)col_cng[i].G, (int)col_cng[i].B);
+                Color tmp = Color.FromArgb(col_cng[i].A, col_cng[i].R, col_cng[i].G, col_cng[i].B);
                 if (tmp == Color.FromArgb(255, 0, 0, 0) || tmp == Color.FromArgb(1, 1, 1, 1))
                 {
                     continue;
@@ -250,7 +249,7 @@ namespace _88grap
             int ary = 0;
             for (int i = 0; i < col_cng.Count; i++)
             {
-                Color tmp = Color.FromArgb((int)col_cng[i].A, (int)col_cng[i].R, (int)col_cng[i].G, (int)col_cng[i].B);
+                Color tmp = Color.FromArgb(col_cng[i].A, col_cng[i].R, col_cng[i].G, col_cng[i].B);
                 if (tmp == col)
                 {
                     ary++;
@@ -306,7 +305,7 @@ namespace _88grap
             catch (Exception e) { r = int.MaxValue; }
             if (l == int.MaxValue && r == int.MaxValue)
             {
-                if (Color.FromArgb((int)ind_cng[0].A, (int)ind_cng[i].R, (int)ind_cng[i].G, (int)ind_cng[i].B) == Color.FromArgb(1, 1, 1, 1))
+                if (Color.FromArgb(ind_cng[0].A, ind_cng[i].R, ind_cng[i].G, ind_cng[i].B) == Color.FromArgb(1, 1, 1, 1))
                 {
                     ind_cng[0] = Color.FromArgb(255, 0, 0, 0);
                 }
@@ -317,14 +316,14 @@ namespace _88grap
             {
                 try
                 {
-                    Color cl1 = Color.FromArgb((int)ind_cng[i - 2].A, (int)ind_cng[i - 2].R, (int)ind_cng[i - 2].G, (int)ind_cng[i - 2].B);
-                    Color cl2 = Color.FromArgb((int)ind_cng[i - 1].A, (int)ind_cng[i - 1].R, (int)ind_cng[i - 1].G, (int)ind_cng[i - 1].B);
+                    Color cl1 = Color.FromArgb(ind_cng[i - 2].A, ind_cng[i - 2].R, ind_cng[i - 2].G, ind_cng[i - 2].B);
+                    Color cl2 = Color.FromArgb(ind_cng[i - 1].A, ind_cng[i - 1].R, ind_cng[i - 1].G, ind_cng[i - 1].B);
                     if (cl1 == cl2)
                     {
                         try
                         {
-                            Color cl3 = Color.FromArgb((int)ind_cng[i + 2].A, (int)ind_cng[i + 2].R, (int)ind_cng[i + 2].G, (int)ind_cng[i + 2].B);
-                            Color cl4 = Color.FromArgb((int)ind_cng[i + 1].A, (int)ind_cng[i + 1].R, (int)ind_cng[i + 1].G, (int)ind_cng[i + 1].B);
+                            Color cl3 = Color.FromArgb(ind_cng[i + 2].A, ind_cng[i + 2].R, ind_cng[i + 2].G, ind_cng[i + 2].B);
+                            Color cl4 = Color.FromArgb(ind_cng[i + 1].A, ind_cng[i + 1].R, ind_cng[i + 1].G, ind_cng[i + 1].B);
                             if (cl3 != cl4)
                             {
                                 ind_col[i + 1] = ind_col[i + 1] + ind_col[i];
@@ -353,14 +352,14 @@ namespace _88grap
             {
                 try
                 {
-                    Color cl1 = Color.FromArgb((int)ind_cng[i + 2].A, (int)ind_cng[i + 2].R, (int)ind_cng[i + 2].G, (int)ind_cng[i + 2].B);
-                    Color cl2 = Color.FromArgb((int)ind_cng[i + 1].A, (int)ind_cng[i + 1].R, (int)ind_cng[i + 1].G, (int)ind_cng[i + 1].B);
+                    Color cl1 = Color.FromArgb(ind_cng[i + 2].A, ind_cng[i + 2].R, ind_cng[i + 2].G, ind_cng[i + 2].B);
+                    Color cl2 = Color.FromArgb(ind_cng[i + 1].A, ind_cng[i + 1].R, ind_cng[i + 1].G, ind_cng[i + 1].B);
                     if (cl1 == cl2)
                     {
                         try
                         {
-                            Color cl3 = Color.FromArgb((int)ind_cng[i - 2].A, (int)ind_cng[i - 2].R, (int)ind_cng[i - 2].G, (int)ind_cng[i - 2].B);
-                            Color cl4 = Color.FromArgb((int)ind_cng[i - 1].A, (int)ind_cng[i - 1].R, (int)ind_cng[i - 1].G, (int)ind_cng[i - 1].B);
+                            Color cl3 = Color.FromArgb(ind_cng[i - 2].A, ind_cng[i - 2].R, ind_cng[i - 2].G, ind_cng[i - 2].B);
+                            Color cl4 = Color.FromArgb(ind_cng[i - 1].A, ind_cng[i - 1].R, ind_cng[i - 1].G, ind_cng[i - 1].B);
                             if (cl3 != cl4)
                             {
                                 ind_col[i - 1] = ind_col[i - 1] + ind_col[i];
@@ -401,8 +400,8 @@ namespace _88grap
                 sw2 = false;
                 for (; i < ind_cng.Count; i++)
                 {
-                    Color t1 = Color.FromArgb((int)ind_cng[i - 1].A, (int)ind_cng[i - 1].R, (int)ind_cng[i - 1].G, (int)ind_cng[i - 1].B);
-                    Color t2 = Color.FromArgb((int)ind_cng[i].A, (int)ind_cng[i].R, (int)ind_cng[i].G, (int)ind_cng[i].B);
+                    Color t1 = Color.FromArgb(ind_cng[i - 1].A, ind_cng[i - 1].R, ind_cng[i - 1].G, ind_cng[i - 1].B);
+                    Color t2 = Color.FromArgb(ind_cng[i].A, ind_cng[i].R, ind_cng[i].G, ind_cng[i].B);
                     if (t1 == t2)
                     {
                         ind_col[i - 1] = ind_col[i - 1] + ind_col[i];
@@ -518,7 +517,7 @@ namespace _88grap
                     { swc = false; }
                     else
                     { swc = true; }
-                    Color col = Color.FromArgb((int)ind_cng[c].A, (int)ind_cng[c].R, (int)ind_cng[c].G, (int)ind_cng[c].B);
+                    Color col = Color.FromArgb(ind_cng[c].A, ind_cng[c].R, ind_cng[c].G, ind_cng[c].B);
                     if (col == Color.FromArgb(0, 0, 0, 0) || col == Color.FromArgb(255, 0, 0, 0))
                     {
                         if (c == 0)
@@ -855,11 +854,11 @@ namespace _88grap
                 {
                     for (int j = dt2; j >= 0; j--)
                     {
-                        if (col[i] > (float)(256f / dt21 * j + th) && col[i] <= (float)(256f / dt21 * (j + 1) + th))
+                        if (col[i] > (256f / dt21 * j + th) && col[i] <= (256f / dt21 * (j + 1) + th))
                         {//判定ゾーンかどうか判定
                             if (j % 2 == 1)
                             {//1,3,5・・・の時の判定
-                                if (col[i] > (float)(256f / dt21 * j + th * 2f) && (col[i] <= (float)(256f / dt21 * (j + 1) + th)))
+                                if (col[i] > (256f / dt21 * j + th * 2f) && (col[i] <= (256f / dt21 * (j + 1) + th)))
                                 { re[i] = pat_ck(til_p, dt2, j, rev, -1, 1); break; }
                                 else
                                 {//ここからj%2=1の時の凸凹設定

@@ -948,9 +948,8 @@ namespace _88grap
 
             //パレット検出
             BitmapPlus bp_nr = new BitmapPlus(bmp);
-            Color[] pal1 = null;
             bp_nr.BeginAccess();
-            pal1 = pal_nor(bmp.Width, bmp.Height, bp_nr);
+            Color[] pal1 = pal_nor(bmp.Width, bmp.Height, bp_nr);
 
             if (pset_dyran)
             {
@@ -968,7 +967,7 @@ namespace _88grap
             Bitmap bmp_back = new Bitmap(
                  (int)(bmp.Width * 2.0f * w320),
                  (int)(bmp.Height * lin2),
-                 System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+                 PixelFormat.Format24bppRgb);
 
             BitmapPlus bp_bk = new BitmapPlus(bmp_back);
 
@@ -1017,16 +1016,9 @@ namespace _88grap
 
                 int[] idex_if = { -1, -1 };
 
-                int[][] ks = { null, null };
+                int[][] ks = { idex_if, idex2 };
 
-                ks[0] = idex_if;
-                ks[1] = idex2;
-
-
-                byte[][][] shou = { null, null };
-                shou[0] = sabun3_r;
-
-                shou[1] = sabun3_g;
+                byte[][][] shou = { sabun3_r, sabun3_g };
 
                 for (int cou2 = 0; cou2 < bmp.Width; cou2++)
                 {
@@ -1072,15 +1064,15 @@ namespace _88grap
                     Color[] col2 = new Color[2];
                     byte[][] sabun4 = col_get(ref sabun3, nrm_col, temp, new[] { o1, osl, o3, osl2, o2 }, ref ks, ref shou, b88_width2, ref col2);
 
-                    Color[] col = { Color.FromArgb(255, (int)sabun3[0][0], (int)sabun3[1][0], (int)sabun3[2][0]), Color.FromArgb(255, (int)sabun3[0][1], (int)sabun3[1][1], (int)sabun3[2][1]) };
+                    Color[] col = { Color.FromArgb(255, sabun3[0][0], sabun3[1][0], sabun3[2][0]), Color.FromArgb(255, sabun3[0][1], sabun3[1][1], sabun3[2][1]) };
                     if (pset_half_b && !pset_gray)
                     {
                         //骨抜き
                         //デブリ削除 a
                         sabun3 = deny_p(sabun4, sabun3, o1);
 
-                        col = new[]{ Color.FromArgb(255, (int)sabun3[0][0], (int)sabun3[1][0], (int)sabun3[2][0]),
-                               Color.FromArgb(255, (int)sabun3[0][1], (int)sabun3[1][1], (int)sabun3[2][1]) };
+                        col = new[]{ Color.FromArgb(255, sabun3[0][0], sabun3[1][0], sabun3[2][0]),
+                               Color.FromArgb(255, sabun3[0][1], sabun3[1][1], sabun3[2][1]) };
                     }
 
                     bool deny_h = false;
@@ -1405,7 +1397,7 @@ namespace _88grap
 
                             for (; je < (int)(hebi_y + lin2); je++)
                             {
-                                bp_bk.SetPixel((int)(min_x2), (int)(je), col[0]);
+                                bp_bk.SetPixel((int)min_x2, (int)je, col[0]);
                             }
                             max_x = je;
                         }
@@ -1423,7 +1415,7 @@ namespace _88grap
 
                                 for (; je < (int)(hebi_y + lin2); je++)
                                 {
-                                    bp_bk.SetPixel((int)(min_x2), (int)(je), col[1]);
+                                    bp_bk.SetPixel((int)min_x2, (int)je, col[1]);
                                 }
                                 max_x = je;
                             }
@@ -1484,11 +1476,11 @@ namespace _88grap
 
 
             Bitmap bmp_back2 = new Bitmap(
-             (int)(hebi_x),
-             (int)(hebi_y),
-             System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+             hebi_x,
+             hebi_y,
+             PixelFormat.Format24bppRgb);
             Graphics g2 = Graphics.FromImage(bmp_back2);
-            g2.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
+            g2.InterpolationMode = InterpolationMode.NearestNeighbor;
             g2.DrawImage(bmp_back, 0, 0, bmp_back.Width, bmp_back.Height);
             g2.Dispose();
             bmp_back.Dispose();
@@ -1498,9 +1490,9 @@ namespace _88grap
                 Bitmap bmp22 = new Bitmap(
                   ps_out_size[0],
                  ps_out_size[1],
-                 System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+                 PixelFormat.Format24bppRgb);
                 Graphics g3 = Graphics.FromImage(bmp22);
-                g3.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
+                g3.InterpolationMode = InterpolationMode.NearestNeighbor;
                 g3.DrawImage(bmp_back2, 0, 0, bmp22.Width, bmp22.Height);
                 g3.Dispose();
                 bmp_back2.Dispose();

@@ -3,7 +3,6 @@ using System.IO;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -61,7 +60,7 @@ namespace _88grap
                         if (W_fl[k] >= 1.0f && W_fl[k] < 128.0f) { W_fl[k] = 64.0f; }
                     }
                 }
-                return new byte[] { (byte)(W_fl[0]), (byte)(W_fl[1]) };
+                return new byte[] { (byte)W_fl[0], (byte)W_fl[1] };
             }
             if (til_p == 1)
             {
@@ -83,7 +82,7 @@ namespace _88grap
                     if (W_fl[k] >= 1.0f && W_fl[k] < 128.0f) { W_fl[k] = 64.0f; }
                 }
             }
-            return new byte[] { (byte)(W_fl[0]), (byte)(W_fl[1]) };
+            return new byte[] { (byte)W_fl[0], (byte)W_fl[1] };
         }
         private byte[] col_set_til(ref byte[] org, byte col, int til_p, int depth, bool rev, ref int[] ck64)
         {
@@ -94,11 +93,11 @@ namespace _88grap
             org[0] = org[1] = col;
             for (int i = ck_3; i >= 0; i--)
             {
-                if (col > (float)(256.0f / nana * i + f_w2) && col <= (float)(256.0f / nana * (i + 1) + f_w2))
+                if (col > (256.0f / nana * i + f_w2) && col <= (256.0f / nana * (i + 1) + f_w2))
                 {
                     if (i % 2 == 1)
                     {
-                        if (col > (float)(256.0f / nana * i + f_w2 * 2.0f) && col <= (float)(256.0f / nana * (i + 1) + f_w2))
+                        if (col > (256.0f / nana * i + f_w2 * 2.0f) && col <= (256.0f / nana * (i + 1) + f_w2))
                         {
                             byt = pat_ck(til_p, ck_3, i, rev, col, depth);
                             break;
@@ -115,7 +114,7 @@ namespace _88grap
                     if (pat > 250) { pat = 255; }
                     if (pat < 5) { pat = 0; }
                     if (pat < 133 && pat > 123) { pat = 128; }
-                    byt[0] = byt[1] = (byte)(pat);
+                    byt[0] = byt[1] = (byte)pat;
                     break;
                 }
             }
@@ -659,8 +658,7 @@ namespace _88grap
                 MessageBox.Show("_File Read Error or _Size Error");
                 return;
             }
-            Form with_1;
-            with_1 = new Form();
+            Form with_1 = new Form();
             ImageFormat texform = ImageFormat.Png;
             string ckform = ".png";
             if (rb_gif.Checked) { ckform = ".gif"; texform = ImageFormat.Gif; }

@@ -660,7 +660,7 @@ namespace _88grap
                             }
                             else
                             {
-                                P0.Add(new[] { (int)di, pl[i][1], pl[i][2], pl[i][3], (int)dif });
+                                P0.Add(new[] { di, pl[i][1], pl[i][2], pl[i][3], dif });
                                 imc[0] = true;
                             }
                             break;
@@ -668,40 +668,40 @@ namespace _88grap
                         case 1:
                             var ya = pl[i][3] - (pl[i][2] + pl[i][1]) / 2f;
                             var dj = Math.Abs(pl[i][2] - pl[i][1]);
-                            P1.Add(new[] { (int)ya, pl[i][1], pl[i][2], pl[i][3], (int)dj });
+                            P1.Add(new[] { (int)ya, pl[i][1], pl[i][2], pl[i][3], dj });
                             imc[1] = true;
                             break;
                         //m
                         case 2:
                             var yb = pl[i][1] - (pl[i][3] + pl[i][2]) / 2f;
                             var ub = Math.Abs(pl[i][3] - pl[i][2]);
-                            P2.Add(new[] { (int)yb, pl[i][1], pl[i][2], pl[i][3], (int)ub });
+                            P2.Add(new[] { (int)yb, pl[i][1], pl[i][2], pl[i][3], ub });
                             imc[2] = true;
                             break;
                         //c
                         case 3:
                             var yc = (pl[i][3] + pl[i][1]) / 2f - pl[i][2];
                             var uc = Math.Abs(pl[i][3] - pl[i][1]);
-                            P3.Add(new[] { (int)yc, pl[i][1], pl[i][2], pl[i][3], (int)uc });
+                            P3.Add(new[] { (int)yc, pl[i][1], pl[i][2], pl[i][3], uc });
                             imc[3] = true;
                             break;
                         //k
                         case 4:
                             var yk = pl[i][2] - (pl[i][1] + pl[i][3]) / 2f;
                             var uk = Math.Abs(pl[i][1] - pl[i][3]);
-                            P4.Add(new[] { (int)yk, pl[i][1], pl[i][2], pl[i][3], (int)uk });
+                            P4.Add(new[] { (int)yk, pl[i][1], pl[i][2], pl[i][3], uk });
                             imc[4] = true;
                             break;
                         case 5:
                             var yg = (pl[i][3] + pl[i][2]) / 2f - pl[i][1];
                             var ug = Math.Abs(pl[i][3] - pl[i][2]);
-                            P5.Add(new[] { (int)yg, pl[i][1], pl[i][2], pl[i][3], (int)ug });
+                            P5.Add(new[] { (int)yg, pl[i][1], pl[i][2], pl[i][3], ug });
                             imc[5] = true;
                             break;
                         case 6:
                             var yr = (pl[i][2] + pl[i][1]) / 2f - pl[i][3];
                             var ur = Math.Abs(pl[i][2] - pl[i][1]);
-                            P6.Add(new[] { (int)yr, pl[i][1], pl[i][2], pl[i][3], (int)ur });
+                            P6.Add(new[] { (int)yr, pl[i][1], pl[i][2], pl[i][3], ur });
                             imc[6] = true;
                             break;
                         case 7:
@@ -713,49 +713,49 @@ namespace _88grap
                         case 8:
                             var y8 = Math.Abs(pl[i][3] - (pl[i][1] + pl[i][2]) / 2f - 128);
                             var u8 = Math.Abs(pl[i][1] - pl[i][2]);
-                            P8.Add(new[] { (int)y8, pl[i][1], pl[i][2], pl[i][3], (int)u8 });
+                            P8.Add(new[] { (int)y8, pl[i][1], pl[i][2], pl[i][3], u8 });
                             imc[8] = true;
                             break;
                         case 9:
                             var y9 = Math.Abs(pl[i][1] - (pl[i][3] + pl[i][2]) / 2f - 128);
                             var u9 = Math.Abs(pl[i][3] - pl[i][2]);
-                            P9.Add(new[] { (int)y9, pl[i][1], pl[i][2], pl[i][3], (int)u9 });
+                            P9.Add(new[] { (int)y9, pl[i][1], pl[i][2], pl[i][3], u9 });
                             imc[9] = true;
                             break;
                         case 10:
                             var ya1 = Math.Abs((pl[i][3] + pl[i][1]) / 2f - pl[i][2] - 128);
                             var ua1 = Math.Abs(pl[i][3] - pl[i][1]);
-                            Pa.Add(new[] { (int)ya1, pl[i][1], pl[i][2], pl[i][3], (int)ua1 });
+                            Pa.Add(new[] { (int)ya1, pl[i][1], pl[i][2], pl[i][3], ua1 });
                             imc[10] = true;
                             break;
                         case 11:
                             var ya2 = Math.Abs(pl[i][2] - (pl[i][3] + pl[i][1]) / 2f - 128);
                             var ua2 = Math.Abs(pl[i][3] - pl[i][1]);
-                            Pb.Add(new[] { (int)ya2, pl[i][1], pl[i][2], pl[i][3], (int)ua2 });
+                            Pb.Add(new[] { (int)ya2, pl[i][1], pl[i][2], pl[i][3], ua2 });
                             imc[11] = true;
                             break;
                         case 12:
                             var ya3 = Math.Abs((pl[i][3] + pl[i][2]) / 2f - pl[i][1] - 128);
                             var ua3 = Math.Abs(pl[i][3] - pl[i][2]);
-                            Pc.Add(new[] { (int)ya3, pl[i][1], pl[i][2], pl[i][3], (int)ua3 });
+                            Pc.Add(new[] { (int)ya3, pl[i][1], pl[i][2], pl[i][3], ua3 });
                             imc[12] = true;
                             break;
                         case 13:
                             var ya4 = Math.Abs((pl[i][2] + pl[i][1]) / 2f - pl[i][3] - 128);
                             var ua4 = Math.Abs(pl[i][2] - pl[i][1]);
-                            Pd.Add(new[] { (int)ya4, pl[i][1], pl[i][2], pl[i][3], (int)ua4 });
+                            Pd.Add(new[] { (int)ya4, pl[i][1], pl[i][2], pl[i][3], ua4 });
                             imc[13] = true;
                             break;
                         case 14:
                             var ya5 = (pl[i][1] + pl[i][2] + pl[i][3]) / 3f;
                             var ua5 = Math.Abs(pl[i][1] + pl[i][2] + pl[i][3] - 320);
-                            Pe.Add(new[] { (int)ya5, pl[i][1], pl[i][2], pl[i][3], (int)ua5 });
+                            Pe.Add(new[] { (int)ya5, pl[i][1], pl[i][2], pl[i][3], ua5 });
                             imc[14] = true;
                             break;
                         case 15:
                             var ya6 = (pl[i][1] + pl[i][2] + pl[i][3]) / 3f;
                             var ua6 = Math.Abs(pl[i][1] + pl[i][2] + pl[i][3] - 128 - 16);
-                            Pf.Add(new[] { (int)ya6, pl[i][1], pl[i][2], pl[i][3], (int)ua6 });
+                            Pf.Add(new[] { (int)ya6, pl[i][1], pl[i][2], pl[i][3], ua6 });
                             imc[15] = true;
                             break;
 
