@@ -975,7 +975,7 @@ namespace _88grap
 
             List<Color[]> attr = new List<Color[]>();
             List<Color> saves = new List<Color>();
-            float max_x = 0;
+            float max_y = 0;
             int hebi_x = 0;
             int hebi_y = 0;
             List<int> dot_i = new List<int>();
@@ -985,7 +985,7 @@ namespace _88grap
             bool kakmz2 = nrm_col[4];
 
             //背景作成　ここから
-            for (int cou = 0; max_x < bmp_back.Height && cou < bmp.Height; cou++)
+            for (int cou = 0; max_y < bmp_back.Height && cou < bmp.Height; cou++)
             {
                 dot_i.Add(0);
                 bol2 = kakmz2;
@@ -1363,7 +1363,7 @@ namespace _88grap
                             for (; je < (int)(hebi_y + lin2); je++)
                             {
                             }
-                            max_x = je;
+                            max_y = je;
                         }
 
 
@@ -1382,7 +1382,7 @@ namespace _88grap
                                 for (; je < (int)(hebi_y + lin2); je++)
                                 {
                                 }
-                                max_x = je;
+                                max_y = je;
                             }
                             min_x = min_x2;
                             saves.Add(Color.FromArgb(2, 2, 2, 2));
@@ -1399,7 +1399,7 @@ namespace _88grap
                             {
                                 bp_bk.SetPixel((int)min_x2, (int)je, col[0]);
                             }
-                            max_x = je;
+                            max_y = je;
                         }
 
 
@@ -1417,7 +1417,7 @@ namespace _88grap
                                 {
                                     bp_bk.SetPixel((int)min_x2, (int)je, col[1]);
                                 }
-                                max_x = je;
+                                max_y = je;
                             }
                             min_x = min_x2;
                         }
@@ -1449,7 +1449,7 @@ namespace _88grap
                         attr.Add(new[]{ Color.FromArgb(3,3,3,3) });
                     }
                 }
-                hebi_y = (int)max_x;
+                hebi_y = (int)max_y;
             }
 
             //アトリビュートエラー潰し

@@ -204,7 +204,7 @@ namespace _88grap
             comb_dit.SelectedIndex = 3;
         }
 
-        private void rb_80_mk2_sc2_CheckedChanged(object sender, EventArgs e)
+        private void rb_80mk2_sc2_CheckedChanged(object sender, EventArgs e)
         {
             if (!rb_80mk2_sc2.Checked) { return; }
             cb_hb.Checked = false;
@@ -658,7 +658,7 @@ namespace _88grap
                 MessageBox.Show("_File Read Error or _Size Error");
                 return;
             }
-            Form with_1 = new Form();
+            Form res_win = new Form();
             ImageFormat texform = ImageFormat.Png;
             string ckform = ".png";
             if (rb_gif.Checked) { ckform = ".gif"; texform = ImageFormat.Gif; }
@@ -682,12 +682,12 @@ namespace _88grap
             lb_ret_sy.Text = "y:" + org.Height;
             if (org.Width != (int)nm_x.Value || org.Height != (int)nm_y.Value) { lb_ex_me1.BackColor = Color.Red; lb_ex_me1.Text = "<Resized>"; }
             else { lb_ex_me1.BackColor = Color.Green; lb_ex_me1.Text = "<Completed>"; }
-            with_1.Text = rs_fn;
-            with_1.ClientSize = new Size(org.Width, org.Height);
-            with_1.FormBorderStyle = FormBorderStyle.FixedSingle;
-            with_1.BackgroundImageLayout = ImageLayout.Center;
-            with_1.BackgroundImage = org;
-            with_1.Show();
+            res_win.Text = rs_fn;
+            res_win.ClientSize = new Size(org.Width, org.Height);
+            res_win.FormBorderStyle = FormBorderStyle.FixedSingle;
+            res_win.BackgroundImageLayout = ImageLayout.Center;
+            res_win.BackgroundImage = org;
+            res_win.Show();
             if (ckflagok) { MessageBox.Show("bad color"); }
             GC.Collect();
         }

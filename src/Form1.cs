@@ -651,7 +651,7 @@ namespace _88grap
 			rb_80mk2_sc2.TabStop = true;
 			rb_80mk2_sc2.Text = "PC-80Mk2(Screen 2)";
 			rb_80mk2_sc2.UseVisualStyleBackColor = true;
-			rb_80mk2_sc2.CheckedChanged += new EventHandler(rb_80_mk2_sc2_CheckedChanged);
+			rb_80mk2_sc2.CheckedChanged += new EventHandler(rb_80mk2_sc2_CheckedChanged);
 			// 
 			// rb_88sr_c
 			// 
