@@ -1,18 +1,21 @@
+using System;
+using System.Windows.Forms;
+
 namespace _88grap {
-    public partial class Form1 : System.Windows.Forms.Form {
-        private void cb_r_CheckedChanged(object sender, System.EventArgs e) {
+    public partial class Form1 : Form {
+        private void cb_r_CheckedChanged(object sender, EventArgs e) {
             cb_adht.Checked = false;
         }
 
-        private void cb_g_CheckedChanged(object sender, System.EventArgs e) {
+        private void cb_g_CheckedChanged(object sender, EventArgs e) {
             cb_adht.Checked = false;
         }
 
-        private void cb_b_CheckedChanged(object sender, System.EventArgs e) {
+        private void cb_b_CheckedChanged(object sender, EventArgs e) {
             cb_adht.Checked = false;
         }
 
-        private void rb_msx6_CheckedChanged(object sender, System.EventArgs e) {
+        private void rb_msx6_CheckedChanged(object sender, EventArgs e) {
             if (!this.rb_msx6.Checked) {
                 return;
             }

@@ -357,7 +357,7 @@ namespace _88grap
             int til_opt = b_til_p[1];
             int tp_c = b_til_p[0];
             bool cb_opt = cb_col[4];
-            bool gray = Form1.pset_gray;
+            bool gray = pset_gray;
             checked
             {
                 if (!gray)
